@@ -1,0 +1,25 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Only logs when the object tagged "Player" collides with it.
+/// </summary>
+public class Crate : MonoBehaviour
+{
+    public Crate()
+    {
+    }
+
+    // Use this for initialization
+    void Start()
+    {
+    }
+
+    void OnCollisionEnter(Collision col)
+    {
+        if (col.gameObject.tag == "Player")
+        {
+            Debug.Log("Player Col");
+        }
+    }
+}

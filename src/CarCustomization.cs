@@ -21,7 +21,7 @@ public class CarCustomization : MonoBehaviour {
         SetRearSuspensionsSpringDamper(rcc_Car, CarData.Current.SuspensionSpringDamper);
 
         SetFrontCambers(rcc_Car, CarData.Current.CamberFront);
-        SetRearCambers(rcc_Car, CarData.Current.CamberFront);
+        SetRearCambers(rcc_Car, CarData.Current.CamberRear);
     }
 
     public static void UpdateCarColor(CarData car, Texture2D matCapTexture)

@@ -80,6 +80,7 @@ public class LevelsMenu : MonoBehaviour
 
     void Awake()
     {
+        InitTracks();
     }
 
     /// <summary>
@@ -90,6 +91,7 @@ public class LevelsMenu : MonoBehaviour
     {
         yield return true;
 
+        txt_TotalGamesPlayed.text = GameData.TotalGameRuns.ToString();
         txt_TotalCrashes.text = GameData.TotalCrashes.ToString();
         txt_Coins.text = Misc.FormatCash(GameData.Coins);
 

@@ -8,6 +8,7 @@ public static class Boot
     /// <summary>Tests call Player.Reset() and set Application.persistentDataPath first.</summary>
     public static void Start()
     {
+        Commands.Reset();
         // Before any CarData loads: its "car" field names this prefab.
         Player.Prefab("Prefabs/Car", Scenes.CarPrefab);
 

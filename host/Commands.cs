@@ -15,6 +15,14 @@ public static class Commands
     public static bool Quit;
 
     static bool air;
+
+    /// <summary>A new start (Boot.Start): wheels on the ground, not quitting.</summary>
+    internal static void Reset()
+    {
+        Quit = false;
+        air = false;
+    }
+
     static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
 
     /// <summary>Runs one command and returns what it prints (possibly empty).</summary>
@@ -68,10 +76,19 @@ public static class Commands
 
     static string Path(GameObject go) => go.transform.parent == null ? go.name : Path(go.transform.parent.gameObject) + "/" + go.name;
 
-    static bool Named(GameObject o, string name) => o != null && (o.name == name || Path(o).EndsWith("/" + name));
+    /// <summary>NAME is an object's name, or a path a/b/c: c's name, then b and a among its ancestors, in order.</summary>
+    static bool Named(GameObject o, string name)
+    {
+        string[] parts = name.Split('/');
+        if (o == null || o.name != parts[parts.Length - 1]) return false;
+        int i = parts.Length - 2;
+        for (Transform t = o.transform.parent; t != null && i >= 0; t = t.parent)
+            if (t.name == parts[i]) i--;
+        return i < 0;
+    }
 
-    /// <summary>The components T on live scene objects called NAME or whose path ends in NAME (a/b/c),
-    /// those preferred first (active, reachable) in front.</summary>
+    /// <summary>A component T on a live scene object called NAME: a preferred one (reachable), else an
+    /// active one, else any.</summary>
     static T Find<T>(string name, out string error, Func<T, bool> preferred = null) where T : Component
     {
         List<GameObject> named = Player.Objects.Where(o => Named(o, name)).ToList();

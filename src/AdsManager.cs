@@ -18,6 +18,7 @@ public class AdsManager : MonoBehaviour
 
     private UnityAction completeCallback, failedCallback;
     private VideoPlayFailReason failedReason;
+    public VideoPlayFailReason FailedReason { get { return failedReason; } }
 
     static string rewardedZone = "rewardedVideo";
     static string videoZone = "video";
@@ -110,12 +111,12 @@ public class AdsManager : MonoBehaviour
         {
             if (!HasInternetConnection())
             {
-                _failedReason = VideoPlayFailReason.noInternet;
+                failedReason = _failedReason = VideoPlayFailReason.noInternet;
                 _callbackFailed.Invoke();
             }
             else
             {
-                _failedReason = VideoPlayFailReason.notInitialized;
+                failedReason = _failedReason = VideoPlayFailReason.notInitialized;
                 _callbackFailed.Invoke();
             }
             Advertisement.Initialize(gameId);

@@ -695,8 +695,7 @@ public class GameManager : MonoBehaviour
         rewardedVideoComplete = new UnityAction(RewardedVideoComplete);
         rewardedVideoFailed = new UnityAction(RewardedVideoFailed);
 
-        // failReason is passed by ref, but only the not-initialized path writes it back here;
-        // later outcomes set the ads manager's own copy.
+        // The failure callback reads the reason from the ads manager, which sets it on every path.
         adsManager.TryShowingAd(adType, rewardedVideoComplete, rewardedVideoFailed, ref failReason);
     }
 
@@ -709,7 +708,7 @@ public class GameManager : MonoBehaviour
 
     void RewardedVideoFailed()
     {
-        switch (failReason)
+        switch (adsManager.FailedReason)
         {
             case VideoPlayFailReason.noInternet:
                 Notifier.Notify("COULD NOT PLAY VIDEO !\nNO INTERNET CONNECTION!", 3f);

@@ -1333,8 +1333,8 @@ public class GarageManager: MonoBehaviour {
 			rewardedVideoComplete = RewardedVideoComplete;
 			rewardedVideoFailed = RewardedVideoFailed;
 
-			// failReason is passed by ref so the ads manager can set it before calling the failure
-			// callback, which then reads the field.
+			// The ads manager sets its FailedReason before calling the failure callback, which then
+			// reads it.
 			adsManager.TryShowingAd (adType, rewardedVideoComplete, RewardedVideoFailed, ref failReason); // <-- For rewarded video ads use last two parameters
 
 		}
@@ -1354,7 +1354,7 @@ public class GarageManager: MonoBehaviour {
 		Debug.Log ("Video play failed");
 
 		// A skipped video is logged only; the other reasons tell the player for 3 s.
-		switch (failReason) {
+		switch (adsManager.FailedReason) {
 
 		case VideoPlayFailReason.noInternet:
 			Notifier.Notify ("COULD NOT PLAY VIDEO !\nNO INTERNET CONNECTION!", 3f);

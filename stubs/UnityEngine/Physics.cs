@@ -61,8 +61,6 @@ namespace UnityEngine
                 case ForceMode.VelocityChange: velocity += force; break;
             }
         }
-
-        public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force) => AddForce(transform.rotation * force, mode);
     }
 
     /// <summary>What OnCollisionEnter receives; the host fills collider (the one hit) and relativeVelocity.</summary>

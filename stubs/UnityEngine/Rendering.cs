@@ -18,17 +18,6 @@ namespace UnityEngine
         float? aspectSet;
         /// <summary>Screen width over height unless set.</summary>
         public float aspect { get => aspectSet ?? (float)Screen.width / Screen.height; set => aspectSet = value; }
-
-        /// <summary>The first enabled camera tagged "MainCamera".</summary>
-        public static Camera main
-        {
-            get
-            {
-                foreach (Camera c in Object.FindObjectsOfType<Camera>())
-                    if (c.isActiveAndEnabled && c.CompareTag("MainCamera")) return c;
-                return null;
-            }
-        }
     }
 
     public class Texture : Object

@@ -60,6 +60,7 @@ namespace UnityEngine
             Resources.Reset();
             SceneManager.Reset();
             Application.targetFrameRate = -1;
+            QualitySettings.antiAliasing = 0;
             Advertisements.Advertisement.ResetForNewWorld();
             ChartboostSDK.Chartboost.ResetForNewWorld();
             UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.ResetForNewWorld();

@@ -1,4 +1,5 @@
 using System.Linq;
+using ChartboostSDK;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -186,6 +187,20 @@ public class RaceTests : World
         Assert.Equal(1, GameData.TotalCrashes);
         Assert.False(Car().GetComponent<RCC_CarControllerV3>().canControl);
         Assert.Equal(1, Asset(1).TimesPlayedTime);
+    }
+
+    [Fact]
+    public void AFailedRaceShowsACachedInterstitialOnlyOnceFiveMinutesHavePassed()
+    {
+        Chartboost.CacheForTest(CBLocation.HomeScreen);
+        StartRace(1, "Time");
+        Go();
+        Do("hit Crate 20", "wait 1.5");
+        Assert.True(Chartboost.hasInterstitial(CBLocation.HomeScreen));
+        Do("tap Restart", "wait 300");
+        Go();
+        Do("hit Crate 20", "wait 1.5");
+        Assert.False(Chartboost.hasInterstitial(CBLocation.HomeScreen));
     }
 
     [Fact]

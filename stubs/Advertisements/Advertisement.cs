@@ -18,10 +18,8 @@ namespace UnityEngine.Advertisements
         public static bool isInitialized { get; private set; }
 
         public static void Initialize(string gameId) { isInitialized = true; }
-        public static void Initialize(string gameId, bool testMode) { isInitialized = true; }
 
         /// <summary>True once initialized and a video is loaded (only LoadVideo loads one).</summary>
-        public static bool IsReady() => IsReady(null);
         public static bool IsReady(string placementId) => isInitialized && loadedVideo.HasValue;
 
         /// <summary>Plays the loaded video (used up) and reports its result; with none loaded the result is Failed.</summary>

@@ -6,7 +6,6 @@ namespace ChartboostSDK
 {
     public class CBLocation
     {
-        public static readonly CBLocation Default = new CBLocation("Default");
         public static readonly CBLocation HomeScreen = new CBLocation("Home Screen");
         readonly string name;
         CBLocation(string name) { this.name = name; }
@@ -16,12 +15,10 @@ namespace ChartboostSDK
     public static class Chartboost
     {
         static readonly HashSet<CBLocation> cached = new HashSet<CBLocation>();
-        static bool autoCache = true;
 
         public static event Action<CBLocation> didCloseInterstitial;
 
-        public static void setAutoCacheAds(bool autoCacheAds) { autoCache = autoCacheAds; }
-        public static bool getAutoCacheAds() => autoCache;
+        public static void setAutoCacheAds(bool autoCacheAds) { }
 
         /// <summary>No network here: the request never fills.</summary>
         public static void cacheInterstitial(CBLocation location) { }
@@ -36,6 +33,6 @@ namespace ChartboostSDK
         /// <summary>Test hook: caches one interstitial at the location.</summary>
         public static void CacheForTest(CBLocation location) { cached.Add(location); }
 
-        internal static void ResetForNewWorld() { cached.Clear(); autoCache = true; didCloseInterstitial = null; }
+        internal static void ResetForNewWorld() { cached.Clear(); didCloseInterstitial = null; }
     }
 }

@@ -32,13 +32,11 @@ public class RCC_CarControllerV3 : MonoBehaviour
     public RCC_WheelCollider[] allWheelColliders;
     public bool sleepingRigid;
     public bool canControl = true;
-    public bool engineRunning;
 
-    // As RCC does on waking: gathers its wheels and starts the engine if the settings say so.
+    // As RCC does on waking: gathers its wheels.
     void Awake()
     {
         allWheelColliders = GetComponentsInChildren<RCC_WheelCollider>(true);
-        engineRunning = RCC_Settings.Instance.runEngineAtAwake;
     }
 }
 

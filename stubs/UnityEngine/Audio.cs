@@ -6,7 +6,7 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool mute, loop;
+        public bool mute;
         float vol = 1f;
         public float volume { get => vol; set => vol = Mathf.Clamp01(value); }
 
@@ -22,8 +22,6 @@ namespace UnityEngine
             if (!isActiveAndEnabled) { Debug.LogWarning("Can not play a disabled audio source"); return; }
             isPlaying = clip != null;
         }
-
-        public void Stop() { isPlaying = false; }
 
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
         public void PlayOneShot(AudioClip clip, float volumeScale)

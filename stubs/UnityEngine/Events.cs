@@ -8,13 +8,12 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     /// <summary>
     /// Two lists, as in Unity: persistent calls (what a scene file wires; the host adds them with
-    /// AddPersistentListener, a stand-in member) run first and are not touched by RemoveListener or
-    /// RemoveAllListeners; runtime listeners follow in the order added. Invoke works on a snapshot
-    /// and skips a call whose target object has been destroyed.
+    /// AddPersistentListener, a stand-in member) run first and are not touched by RemoveAllListeners;
+    /// runtime listeners follow in the order added. Invoke works on a snapshot and skips a call whose
+    /// target object has been destroyed.
     /// </summary>
     [Serializable]
     public abstract class UnityEventBase
@@ -24,7 +23,6 @@ namespace UnityEngine.Events
         public void RemoveAllListeners() => calls.Clear();
         protected void AddCall(Delegate d) => calls.Add(d);
         protected void AddPersistentCall(Delegate d) => persistent.Add(d);
-        protected void RemoveCall(Delegate d) => calls.RemoveAll(c => c.Equals(d));
         protected IEnumerable<T> Snapshot<T>() where T : Delegate =>
             persistent.Concat(calls).Cast<T>().ToArray().Where(d => !(d.Target is Object o) || o != null);
     }
@@ -33,7 +31,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) => AddCall(call);
-        public void RemoveListener(UnityAction call) => RemoveCall(call);
         public void AddPersistentListener(UnityAction call) => AddPersistentCall(call);
         public void Invoke() { foreach (UnityAction c in Snapshot<UnityAction>()) c(); }
     }
@@ -41,8 +38,6 @@ namespace UnityEngine.Events
     [Serializable]
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) => AddCall(call);
-        public void RemoveListener(UnityAction<T0> call) => RemoveCall(call);
         public void AddPersistentListener(UnityAction<T0> call) => AddPersistentCall(call);
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> c in Snapshot<UnityAction<T0>>()) c(arg0); }
     }

@@ -51,8 +51,6 @@ namespace UnityEngine
             return c;
         }
 
-        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
-
         public Component AddComponent(Type type)
         {
             if (typeof(Transform).IsAssignableFrom(type)) return tr;

@@ -14,13 +14,9 @@ namespace UnityEngine
             Player.StartRoutine(this, Player.Call(this, methodName, value) as IEnumerator, methodName);
 
         public void StopCoroutine(string methodName) => Player.StopRoutines(this, r => r.name == methodName);
-        public void StopCoroutine(IEnumerator routine) => Player.StopRoutines(this, r => r.steps == routine);
-        public void StopAllCoroutines() => Player.StopRoutines(this, r => true);
 
         public void Invoke(string methodName, float time) => Player.AddInvoke(this, methodName, time);
         public void CancelInvoke(string methodName) => Player.CancelInvokes(this, methodName);
-        public void CancelInvoke() => Player.CancelInvokes(this, null);
-        public bool IsInvoking(string methodName) => Player.IsInvoking(this, methodName);
     }
 
     public class YieldInstruction { }

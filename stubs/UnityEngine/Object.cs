@@ -34,12 +34,8 @@ namespace UnityEngine
             if (go is not null) go.kept = true;
         }
 
-        public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object =>
             (T)Instantiate((Object)original, position, rotation);
-
-        public static Object Instantiate(Object original) => Copy(original, null, null);
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
             Copy(original, position, rotation);

@@ -7,20 +7,6 @@ namespace UnityEngine
     {
         public bool enabled = true;
         public bool isTrigger;
-
-        /// <summary>The Rigidbody on this object or the nearest parent, as Unity attaches it.</summary>
-        public Rigidbody attachedRigidbody
-        {
-            get
-            {
-                for (Transform t = transform; t != null; t = t.parent)
-                {
-                    Rigidbody rb = t.GetComponent<Rigidbody>();
-                    if (rb != null) return rb;
-                }
-                return null;
-            }
-        }
     }
 
     public class BoxCollider : Collider
@@ -38,16 +24,14 @@ namespace UnityEngine
     {
         public JointSpring suspensionSpring = new JointSpring { spring = 35000f, damper = 4500f, targetPosition = 0.5f };
         public float suspensionDistance = 0.3f;
-        public float radius = 0.5f;
         /// <summary>Settable here (the host lifts the car off the ground or puts it back).</summary>
         public bool isGrounded { get; set; } = true;
     }
 
     public class Rigidbody : Component
     {
-        public Vector3 velocity, angularVelocity;
+        public Vector3 velocity;
         public float mass = 1f;
-        public bool isKinematic, useGravity = true;
 
         /// <summary>Changes velocity as one physics step (Unity's default 0.02 s) would; nothing moves.</summary>
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -69,7 +53,5 @@ namespace UnityEngine
         public Collider collider;
         public Vector3 relativeVelocity;
         public GameObject gameObject => collider != null ? collider.gameObject : null;
-        public Transform transform => collider != null ? collider.transform : null;
-        public Rigidbody rigidbody => collider != null ? collider.attachedRigidbody : null;
     }
 }

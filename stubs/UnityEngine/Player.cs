@@ -287,9 +287,6 @@ namespace UnityEngine
         internal static void CancelInvokes(MonoBehaviour owner, string name) =>
             invokes.RemoveAll(i => ReferenceEquals(i.owner, owner) && (name == null || i.name == name));
 
-        internal static bool IsInvoking(MonoBehaviour owner, string name) =>
-            invokes.Any(i => ReferenceEquals(i.owner, owner) && i.name == name);
-
         static void RunInvokes()
         {
             foreach (var i in invokes.Where(i => i.at <= Time.t + Eps).OrderBy(i => i.at).ToArray())

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
     [Flags]
-    public enum DepthTextureMode { None = 0, Depth = 1, DepthNormals = 2, MotionVectors = 4 }
+    public enum DepthTextureMode { Depth = 1 }
 
     public class Camera : Behaviour
     {
@@ -13,28 +13,17 @@ namespace UnityEngine
         public float orthographicSize = 5f;
         public float fieldOfView = 60f;
         public float nearClipPlane = 0.3f;
-        public float farClipPlane = 1000f;
         public DepthTextureMode depthTextureMode;
         float? aspectSet;
         /// <summary>Screen width over height unless set.</summary>
         public float aspect { get => aspectSet ?? (float)Screen.width / Screen.height; set => aspectSet = value; }
     }
 
-    public class Texture : Object
-    {
-        public int width = 1, height = 1;
-    }
+    public class Texture : Object { }
 
-    public class Texture2D : Texture
-    {
-        public Texture2D() { }
-        public Texture2D(int width, int height) { this.width = width; this.height = height; }
-    }
+    public class Texture2D : Texture { }
 
-    public class Sprite : Object
-    {
-        public Texture2D texture;
-    }
+    public class Sprite : Object { }
 
     public class Mesh : Object { }
 
@@ -49,9 +38,6 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Material sharedMaterial;
-        /// <summary>Unity gives this renderer its own copy on first use; here it is simply the shared one.</summary>
-        public Material material { get => sharedMaterial; set => sharedMaterial = value; }
     }
 
     public class MeshRenderer : Renderer { }
@@ -59,7 +45,6 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh sharedMesh;
-        public Mesh mesh { get => sharedMesh; set => sharedMesh = value; }
     }
 
     public static class Gizmos
@@ -99,7 +84,6 @@ namespace UnityEngine
             }
         }
 
-        public static void Label(Rect position, string text) => Labels.Add(text);
         public static void Label(Rect position, string text, GUIStyle style) => Labels.Add(text);
 
         internal static void ResetForNewWorld() { drawn.Clear(); drawnFrame = -1; depth = 0; }

@@ -16,7 +16,7 @@ namespace UnityEngine.SceneManagement
         }
     }
 
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public static class SceneManager
     {

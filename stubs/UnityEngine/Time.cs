@@ -6,9 +6,6 @@ namespace UnityEngine
         internal static double t, unscaled;   // scaled and unscaled seconds since the world began
 
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
-        public static float time => (float)t;
-        public static float unscaledTime => (float)unscaled;
         public static float realtimeSinceStartup => (float)unscaled;
         public static float timeScale { get; set; } = 1f;
         public static int frameCount { get; private set; }
@@ -16,7 +13,6 @@ namespace UnityEngine
         internal static void Advance(float step)
         {
             frameCount++;
-            unscaledDeltaTime = step;
             deltaTime = step * timeScale;
             t += deltaTime;
             unscaled += step;
@@ -25,7 +21,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             t = unscaled = 0;
-            deltaTime = unscaledDeltaTime = 0;
+            deltaTime = 0;
             timeScale = 1f;
             frameCount = 0;
         }

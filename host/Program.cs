@@ -1,4 +1,4 @@
-// The start: `dotnet run --project host`, then one command a line on standard input (see Commands).
+// Stand-in for the Unity player, its start: `dotnet run --project host`, then one command a line on standard input (see Commands).
 using System;
 using UnityEngine;
 

@@ -1,11 +1,8 @@
-// Stand-in for UnityEngine.Animator (Unity engine): remembers the state it was told to play; nothing animates.
+// Stand-in for UnityEngine.Animator (Unity engine): can be switched on and told to play a state; nothing animates.
 namespace UnityEngine
 {
     public class Animator : Behaviour
     {
-        /// <summary>Stand-in member: the state name of the last Play call (null before any).</summary>
-        public string playingState { get; private set; }
-
-        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { playingState = stateName; }
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) { }
     }
 }

@@ -38,7 +38,7 @@ namespace UnityEngine
             (T)Instantiate((Object)original, position, rotation);
 
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) =>
-            Copy(original, position, rotation);
+            Copy((GameObject)original, position, rotation);
 
         public static T FindObjectOfType<T>() where T : Object => FindObjectsOfType<T>().FirstOrDefault();
         public static Object FindObjectOfType(Type type) => Found(type).FirstOrDefault();
@@ -49,28 +49,18 @@ namespace UnityEngine
             Player.SceneObjects().Where(g => g.activeInHierarchy)
                 .SelectMany(g => g.components.Where(type.IsInstanceOfType)).ToArray();
 
-        // Instantiate: copies a GameObject tree (or a component's tree, or a ScriptableObject); references to
-        // objects inside the copy are pointed at the copy.
-        static Object Copy(Object original, Vector3? position, Quaternion? rotation)
+        // Instantiate: copies a GameObject tree; references to objects inside the copy are pointed at the copy.
+        static GameObject Copy(GameObject source, Vector3 position, Quaternion rotation)
         {
             var map = new Dictionary<Object, Object>();
-            if (original is ScriptableObject so)
-            {
-                var copy = (ScriptableObject)Activator.CreateInstance(so.GetType());
-                CopyFields(so, copy, map);
-                copy.name = so.name + "(Clone)";
-                Player.Enable(copy);
-                return copy;
-            }
-            GameObject source = original as GameObject ?? ((Component)original).gameObject;
             GameObject root = CopyObject(source, null, map);
             root.name = source.name + "(Clone)";
-            if (position.HasValue) root.transform.position = position.Value;
-            if (rotation.HasValue) root.transform.rotation = rotation.Value;
+            root.transform.position = position;
+            root.transform.rotation = rotation;
             foreach (var pair in map.ToArray())
                 if (pair.Key is Component c && c is not Transform) CopyFields(c, pair.Value, map);
             Player.SyncTree(root);
-            return map[original];
+            return root;
         }
 
         static GameObject CopyObject(GameObject g, Transform parent, Dictionary<Object, Object> map)

@@ -184,34 +184,21 @@ namespace UnityEngine
             }
         }
 
-        // OnDisable then OnDestroy (for what was awoken) on the object and its children, then gone.
+        // OnDisable then OnDestroy (for what was awoken) on a GameObject and its children, then gone.
+        // The scripts destroy only GameObjects.
         static void DestroyNow(Object o)
         {
-            if (o.IsDead || o is Transform) return;
-            if (o is GameObject g)
+            if (o.IsDead || o is not GameObject g) return;
+            var tree = Tree(g).ToArray();
+            var mbs = tree.SelectMany(x => x.components.OfType<MonoBehaviour>()).ToArray();
+            foreach (var mb in mbs) TurnOff(mb);
+            foreach (var mb in mbs) if (mb.awoken) Call(mb, "OnDestroy");
+            g.transform.SetParentRaw(null);
+            foreach (var x in tree)
             {
-                var tree = Tree(g).ToArray();
-                var mbs = tree.SelectMany(x => x.components.OfType<MonoBehaviour>()).ToArray();
-                foreach (var mb in mbs) TurnOff(mb);
-                foreach (var mb in mbs) if (mb.awoken) Call(mb, "OnDestroy");
-                g.transform.SetParentRaw(null);
-                foreach (var x in tree)
-                {
-                    x.destroyed = true;
-                    objects.Remove(x);
-                    foreach (var c in x.components) Kill(c);
-                }
-            }
-            else if (o is Component c)
-            {
-                if (c is MonoBehaviour mb) { TurnOff(mb); if (mb.awoken) Call(mb, "OnDestroy"); }
-                c.gameObject.components.Remove(c);
-                Kill(c);
-            }
-            else
-            {
-                if (o is ScriptableObject so && enabledAssets.Remove(so)) { Call(so, "OnDisable"); Call(so, "OnDestroy"); }
-                o.destroyed = true;
+                x.destroyed = true;
+                objects.Remove(x);
+                foreach (var c in x.components) Kill(c);
             }
         }
 
@@ -256,7 +243,6 @@ namespace UnityEngine
             if (!more) { End(r); return; }
             if (r.steps.Current is WaitForSeconds w) r.until = Time.t + w.seconds;
             else if (r.steps.Current is Coroutine c) r.waitFor = c;
-            else if (r.steps.Current is IEnumerator nested) r.waitFor = r.owner.StartCoroutine(nested);
         }
 
         static void End(Routine r)

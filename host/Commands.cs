@@ -187,12 +187,10 @@ public static class Commands
         return "";
     }
 
+    /// <summary>The wheels leave or touch the ground in the frame that follows (see Frame).</summary>
     static string Air(bool on)
     {
         air = on;
-        GameObject car = Car();
-        if (car != null)
-            foreach (WheelCollider wheel in car.GetComponentsInChildren<WheelCollider>(true)) wheel.isGrounded = !air;
         return "";
     }
 

@@ -32,12 +32,6 @@ public class RCC_CarControllerV3 : MonoBehaviour
     public RCC_WheelCollider[] allWheelColliders;
     public bool sleepingRigid;
     public bool canControl = true;
-
-    // As RCC does on waking: gathers its wheels.
-    void Awake()
-    {
-        allWheelColliders = GetComponentsInChildren<RCC_WheelCollider>(true);
-    }
 }
 
 public class RCC_WheelCollider : MonoBehaviour

@@ -9,8 +9,6 @@ namespace UnityEngine
     public class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
-        public bool interactable = true;
-        public bool ignoreParentGroups;
     }
 }
 
@@ -37,18 +35,7 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
 
-        /// <summary>As Unity: interactable, and no CanvasGroup above it (up to one that ignores its parents) forbids it.</summary>
-        public bool IsInteractable()
-        {
-            if (!interactable) return false;
-            for (Transform t = transform; t != null; t = t.parent)
-                foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-                {
-                    if (g.enabled && !g.interactable) return false;
-                    if (g.enabled && g.ignoreParentGroups) return true;
-                }
-            return true;
-        }
+        public bool IsInteractable() => interactable;
     }
 
     public class Button : Selectable
@@ -88,21 +75,13 @@ namespace UnityEngine.UI
 
     public class Scrollbar : Selectable
     {
-        public class ScrollEvent : UnityEvent<float> { }
-        public ScrollEvent onValueChanged = new ScrollEvent();
         float current;
 
-        public float value
-        {
-            get => current;
-            set { float v = Mathf.Clamp01(value); if (current == v) return; current = v; onValueChanged.Invoke(v); }
-        }
+        public float value { get => current; set => current = Mathf.Clamp01(value); }
     }
 
     public class ToggleGroup : MonoBehaviour
     {
-        public bool allowSwitchOff;
-
         // As in Unity, a group holds its toggles that are active and enabled.
         internal Toggle[] ActiveToggles() => Player.Objects.SelectMany(g => g.GetComponents<Toggle>())
             .Where(t => t.group == this && t.isActiveAndEnabled).ToArray();
@@ -124,7 +103,7 @@ namespace UnityEngine.UI
         bool on;
 
         /// <summary>Unity's Toggle.Set: in an active group, switching one on switches the others off, and
-        /// the last one on stays on unless the group allows switching off.</summary>
+        /// the last one on stays on.</summary>
         public bool isOn
         {
             get => on;
@@ -133,7 +112,7 @@ namespace UnityEngine.UI
                 if (on == value) return;
                 on = value;
                 if (group != null && group.isActiveAndEnabled && isActiveAndEnabled
-                    && (on || (!group.AnyTogglesOn() && !group.allowSwitchOff)))
+                    && (on || !group.AnyTogglesOn()))
                 {
                     on = true;
                     group.NotifyToggleOn(this);

@@ -199,9 +199,11 @@ public class GameManager : MonoBehaviour
             time = Misc.FormatTime(t);
             uiManager.Timer = time;
 
-            // What expiring time means depends on the mode: surviving until out completes the
-            // session, the other modes fail it.
+            // What expiring time means depends on the mode: surviving until out and free roam
+            // (checkpoints, scored by drifting alone) complete the session, finish line and laps fail it.
             if (track._TimeAttackMode == TimeAttackMode.untilOut)
+                SessionComplete();
+            else if (track._TimeAttackMode == TimeAttackMode.checkpoints)
                 SessionComplete();
             else if (track._TimeAttackMode == TimeAttackMode.toFinishLine)
                 GameOver();

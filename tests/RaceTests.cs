@@ -142,7 +142,7 @@ public class RaceTests : World
     }
 
     [Fact]
-    public void TimeAttackEndsFiveSecondsPastTheFirstTarget()
+    public void TimeAttackEndsFiveSecondsPastTheFirstTargetAndRouteDriftFailsAtTimeUp()
     {
         StartRace(1, "Time");
         Go();
@@ -153,12 +153,18 @@ public class RaceTests : World
         Assert.Equal("1 : 05 : 000", TextOf("timer"));
         Assert.Equal(1, Asset(1).TimesPlayedTime);
         Assert.False(Completed());
+        Restart();
+        StartRace(3, "Drift");
+        Go();
+        Do("wait 61");
+        Assert.Equal("0 : 00 : 000", TextOf("timer"));
+        Assert.Equal("TIME IS UP!", State());
     }
 
     [Fact]
-    public void DriftScoresAnglesAndAirTimeAScratchResetsThemAndTheClockCountsDown()
+    public void DriftScoresAnglesAndAirTimeAScratchResetsThemAndFreeRoamCompletesAtTimeUp()
     {
-        StartRace(3, "Drift");
+        StartRace(1, "Drift");
         Go();
         Do("drive 10 30", "wait 2.5", "drive 0 0");
         int drift = int.Parse(TextOf("driftScore"));
@@ -172,9 +178,13 @@ public class RaceTests : World
         Assert.Equal(("0", "x1", "0", "0"), (TextOf("driftScore"), TextOf("driftMulti"), TextOf("airTimeScore"), TextOf("totalScore")));
         Assert.Equal("SCORE RESET", TextOf("messageInGameText"));
         Assert.StartsWith("0 : 55 :", TextOf("timer"));
-        Do("wait 56");
+        Do("drive 10 30", "wait 56");
         Assert.Equal("0 : 00 : 000", TextOf("timer"));
-        Assert.Equal("TIME IS UP!", State());
+        Assert.True(Completed());
+        string score = TextOf("totalScore");
+        Assert.NotEqual("0", score);
+        Assert.Equal((score, score), (TextOf("current"), TextOf("best")));
+        Assert.Equal(1, Asset(1).TimesPlayedDrift);
     }
 
     [Fact]

@@ -23,7 +23,8 @@ public static class Boot
             Player.AddScene("Track_" + id.ToString("00"), () => Scenes.Race(id));
         }
 
+        // The first scene runs until it has settled (Init hands on to the garage, whose Starts fill the menu).
         SceneManager.LoadScene(0);
-        Player.Frame();
+        Commands.Run("wait 0.5");
     }
 }

@@ -11,15 +11,11 @@ using UnityEngine.UI;
 
 public static class Commands
 {
-    /// <summary>Set by `quit`: the program ends.</summary>
-    public static bool Quit;
-
     static bool air;
 
-    /// <summary>A new start (Boot.Start): wheels on the ground, not quitting.</summary>
+    /// <summary>A new start (Boot.Start): wheels on the ground.</summary>
     internal static void Reset()
     {
-        Quit = false;
         air = false;
     }
 
@@ -49,7 +45,6 @@ public static class Commands
                 return "";
             case "quit":
                 Application.Quit();
-                Quit = true;
                 return "";
             default: return "unknown command: " + w[0];
         }

@@ -8,7 +8,7 @@ public static class Program
     {
         Boot.Start();
         string line;
-        while (!Commands.Quit && (line = Console.ReadLine()) != null)
+        while (!Player.HasQuit && (line = Console.ReadLine()) != null)
         {
             // A script piped in is echoed, so the log reads as command, then what it caused.
             if (Console.IsInputRedirected && line.Trim().Length > 0) Console.WriteLine("> " + line.Trim());
@@ -17,7 +17,7 @@ public static class Program
             catch (Exception e) { output = "error: " + e; }
             if (output.Length > 0) Console.WriteLine(output);
         }
-        // The end of input closes the player as quitting does.
-        if (!Commands.Quit) Application.Quit();
+        // The end of input closes the player as quitting does; once the game has quit, Quit does nothing.
+        Application.Quit();
     }
 }

@@ -1,4 +1,6 @@
+using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.UI;
@@ -35,11 +37,17 @@ public class GarageTests : World
     }
 
     [Fact]
-    public void StartOpensTheMainMenuWithTheSavedCoins()
+    public void StartOpensTheMainMenuWithTheSavedCoinsAndQuitEndsTheProgram()
     {
+        Player.Reset();
+        Application.persistentDataPath = saves;
+        System.Console.SetIn(new StringReader("show\ntap btn_Quit\nshow\n"));
+        Program.Main();
+        string printed = log.ToString();
         Assert.Equal("Garage", Scene());
-        Assert.Equal("100", TextOf("txt_CoinsCount"));
-        Assert.Contains("Garage", Run("show"));
+        Assert.Single(Regex.Matches(printed, "txt_CoinsCount: "));
+        Assert.Contains("txt_CoinsCount: 100", printed);
+        Assert.Contains("playerNameText: Player", printed);
     }
 
     [Fact]

@@ -30,7 +30,6 @@ public abstract class World : IDisposable
         Player.Reset();
         Application.persistentDataPath = saves;
         Boot.Start();
-        Run("wait 0.5");
     }
 
     /// <summary>Quits as the player does (saves on quit), then starts again on the same saves.</summary>

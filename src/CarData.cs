@@ -275,13 +275,10 @@ public class CarData : ScriptableObject
         return wheelUnlocked[_wheelsID];
     }
 
-    /// <summary>
-    /// Unlike the other mutators this does not set needSave, so the unlock is written only by a
-    /// later save triggered elsewhere.
-    /// </summary>
     public void UnlockWheel(int _wheelID)
     {
         wheelUnlocked[_wheelID] = true;
+        needSave = true;
     }
 
     /// <summary>
@@ -297,8 +294,13 @@ public class CarData : ScriptableObject
         SaveCarData();
     }
 
+    /// <summary>
+    /// Unity sends OnApplicationQuit to MonoBehaviours only; an asset is disabled when the player
+    /// quits, so the quit-time save runs here.
+    /// </summary>
     public void OnDisable()
     {
+        SaveCarData();
     }
 
     public void UnlockCustomization()

@@ -324,6 +324,9 @@ public class GameManager : MonoBehaviour
 
         GameData.TotalCrashes++;
 
+        // As on completion, clearing sessionRunning ends the running timer loop.
+        sessionRunning = false;
+        GameData.sessionRunning = sessionRunning;
         StopPlayer();
 
         // Started by name so it can be stopped by name.

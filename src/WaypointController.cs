@@ -54,9 +54,9 @@ public class WaypointController : MonoBehaviour {
             Gizmos.color = new Color(0.0f, 1.0f, 0.0f, 0.2f);
         }
 
-        // The gizmo cube uses the collider centre and the object's rotation and scale. It is red
-        // while active and green otherwise.
-        Gizmos.matrix = Matrix4x4.TRS(transform.position + GetComponent<BoxCollider>().center, transform.rotation, transform.localScale);
-        Gizmos.DrawCube(Vector3.zero, GetComponent<BoxCollider>().size);
+        // The gizmo cube is drawn in the object's space, at the collider centre. It is red while
+        // active and green otherwise.
+        Gizmos.matrix = Matrix4x4.TRS(transform.position, transform.rotation, transform.lossyScale);
+        Gizmos.DrawCube(GetComponent<BoxCollider>().center, GetComponent<BoxCollider>().size);
     }
 }

@@ -114,6 +114,9 @@ public class GarageTests : World
         Panel("btn_WheelsCust");
         Do("tap Wheel_1", "tap btn_BuyApplyWheels", "tap YES");
         Assert.Equal("10", TextOf("txt_CoinsCount"));
+        CarData.Current.TrySave();
+        DataSerializer.LoadCarData(0, out CarDataS saved);
+        Assert.True(saved.wheelUnlocked[1]);
         Do("tap btn_BuyApplyWheels");
         Assert.Equal(1, CarData.Current.WheelsID);
         Assert.All(GarageCar().allWheelColliders, w =>

@@ -194,6 +194,9 @@ public class RaceTests : World
         Go();
         Do("hit Crate 20", "wait 0.5");
         Assert.Equal("CRASHED!", State());
+        string timer = TextOf("timer");
+        Do("wait 1");
+        Assert.Equal((timer, false), (TextOf("timer"), GameData.sessionRunning));
         Assert.Equal(1, GameData.TotalCrashes);
         Assert.False(Car().GetComponent<RCC_CarControllerV3>().canControl);
         Assert.Equal(1, Asset(1).TimesPlayedTime);

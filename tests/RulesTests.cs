@@ -34,8 +34,9 @@ public class RulesTests : World
     }
 
     [Fact]
-    public void SavedCarDataIsReadBackOnTheNextStart()
+    public void CarDataSavedOnQuitIsReadBackOnTheNextStart()
     {
+        Run("tap btn_LoadLevels");
         CarData car = CarData.Current;
         car.UpgradeNitro();
         car.UnlockWheel(2);
@@ -43,7 +44,6 @@ public class RulesTests : World
         car.CarColorID = 3;
         car.SuspensionSpringDamper = 4200f;
         car.CamberRear = -4f;
-        car.SaveCarData();
         Restart();
         car = CarData.Current;
         Assert.Equal((1, 2, true, 3, 4200f, -4f),

@@ -21,7 +21,7 @@ namespace UnityEngine
         public static int targetFrameRate { get; set; } = -1;
         public static NetworkReachability internetReachability => NetworkReachability.NotReachable;
 
-        // Sends OnApplicationQuit (MonoBehaviours, then loaded ScriptableObjects), then OnDisable to those assets.
+        // Sends OnApplicationQuit to MonoBehaviours, then OnDisable to loaded ScriptableObjects.
         public static void Quit() => Player.Quit();
     }
 }

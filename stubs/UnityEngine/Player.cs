@@ -309,7 +309,7 @@ namespace UnityEngine
             SceneManager.RaiseLoaded();
         }
 
-        // OnApplicationQuit to live MonoBehaviours and enabled ScriptableObjects, then OnDisable to those assets.
+        // OnApplicationQuit to live MonoBehaviours, then OnDisable to enabled ScriptableObjects.
         internal static void Quit()
         {
             if (HasQuit) return;
@@ -318,7 +318,6 @@ namespace UnityEngine
                 foreach (var mb in g.components.OfType<MonoBehaviour>().ToArray()) Call(mb, "OnApplicationQuit");
             var assets = enabledAssets.Where(a => !a.IsDead).ToArray();
             enabledAssets.Clear();
-            foreach (var a in assets) Call(a, "OnApplicationQuit");
             foreach (var a in assets) Call(a, "OnDisable");
         }
     }

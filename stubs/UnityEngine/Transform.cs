@@ -15,6 +15,8 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
+        public Vector3 lossyScale => parentT is null ? localScale
+            : new Vector3(parentT.lossyScale.x * localScale.x, parentT.lossyScale.y * localScale.y, parentT.lossyScale.z * localScale.z);
 
         public Transform parent { get => parentT; set => SetParent(value); }
         public Transform root => parentT is null ? this : parentT.root;

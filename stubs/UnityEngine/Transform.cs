@@ -15,8 +15,10 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Vector3 lossyScale => parentT is null ? localScale
-            : new Vector3(parentT.lossyScale.x * localScale.x, parentT.lossyScale.y * localScale.y, parentT.lossyScale.z * localScale.z);
+        public Vector3 lossyScale
+        {
+            get { Vector3 p = parentT is null ? Vector3.one : parentT.lossyScale; return new Vector3(p.x * localScale.x, p.y * localScale.y, p.z * localScale.z); }
+        }
 
         public Transform parent { get => parentT; set => SetParent(value); }
         public Transform root => parentT is null ? this : parentT.root;

@@ -48,7 +48,7 @@ public class CameraOverlay : MonoBehaviour {
                 // Orthographic view height is 2 × orthographicSize, and the width is that times
                 // the screen aspect. E.g. size 5 on 1920×1080 gives 10 × 17.78. This is
                 // localScale, so it matches world size only under unscaled parents.
-                float spriteWdivH = (float)Screen.width / (float)Screen.height;
+                float spriteWdivH = (float)Screen.width / Screen.height;
                 float newOrtographicSizeH = GetComponent<Camera>().orthographicSize * 2;
                 Vector3 v3 = new Vector3(newOrtographicSizeH * spriteWdivH, newOrtographicSizeH, 0);
                 foreach (Transform quad in quads)
@@ -74,7 +74,7 @@ public class CameraOverlay : MonoBehaviour {
 
                     // Frustum height at distance d is 2·d·tan(fov/2). E.g. fov 60 and d 10 give
                     // about 11.55, and the width is that times aspect.
-                    float v = Mathf.Tan(GetComponent<Camera>().fieldOfView * (float)Mathf.PI / 180 * 0.5f) * dist * 2;
+                    float v = Mathf.Tan(GetComponent<Camera>().fieldOfView * Mathf.PI / 180 * 0.5f) * dist * 2;
                     float h = v * GetComponent<Camera>().aspect;
 
                     quad.localScale = new Vector3(h, v, 1);

@@ -246,7 +246,6 @@ public class GarageManager: MonoBehaviour {
 			CarData.Current.TrySave ();
 		
 		CarData.Current = cars [id];
-		CarData.Current = CarData.Current;
 
 		// Only one preview car exists at a time; the old instance is destroyed before the new one
 		// is spawned.
@@ -254,7 +253,7 @@ public class GarageManager: MonoBehaviour {
 			Destroy (currentCar);
 
 		// The car is spawned at a fixed garage spot, using the prefab's own rotation.
-		currentCar = (GameObject)Instantiate (CarData.Current.GetCar, new Vector3 (0f, 1.2f, 0f), CarData.Current.GetCar.transform.rotation);
+		currentCar = Instantiate (CarData.Current.GetCar, new Vector3 (0f, 1.2f, 0f), CarData.Current.GetCar.transform.rotation);
 		currentCarRCC = currentCar.GetComponent<RCC_CarControllerV3> ();
 		// The gameplay Car component is turned off so the preview car stays still in the garage.
 		currentCar.GetComponent<Car> ().enabled = false;
@@ -939,7 +938,7 @@ public class GarageManager: MonoBehaviour {
 		// For example, with 5 wheels and WheelsID 2: scalar = 0.2, ratio = 0.4, and Lerp(1, -0.2,
 		// 0.4) = 0.52.
 		float scalar = 1f / carWheelsList.Count;
-		float centralIndex = (float)CarData.Current.WheelsID / (float)carWheelsList.Count;
+		float centralIndex = (float)CarData.Current.WheelsID / carWheelsList.Count;
 
 		centralIndex = Mathf.Lerp (1, -scalar, centralIndex);
 

@@ -42,7 +42,7 @@ public class WaypointSystem : MonoBehaviour
     void Start()
     {
         lapsMade = 0;
-        gameManager = FindObjectOfType<GameManager>() as GameManager;
+        gameManager = FindObjectOfType<GameManager>();
         SetWaypointLayer();
     }
 

@@ -6,10 +6,6 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class Crate : MonoBehaviour
 {
-    public Crate()
-    {
-    }
-
     // Use this for initialization
     void Start()
     {

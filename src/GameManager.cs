@@ -697,8 +697,8 @@ public class GameManager : MonoBehaviour
         }
 
         // Fresh delegates each call; the ads manager keeps the latest pair.
-        rewardedVideoComplete = new UnityAction(RewardedVideoComplete);
-        rewardedVideoFailed = new UnityAction(RewardedVideoFailed);
+        rewardedVideoComplete = RewardedVideoComplete;
+        rewardedVideoFailed = RewardedVideoFailed;
 
         // The failure callback reads the reason from the ads manager, which sets it on every path.
         adsManager.TryShowingAd(adType, rewardedVideoComplete, rewardedVideoFailed, ref failReason);

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using Debug = UnityEngine.Debug;
-
 /// <summary>
 /// Per-track targets and records. Only the fields copied in Serialize persist, stored per TrackID.
 /// Targets, price and type always come from the asset.

@@ -505,7 +505,7 @@ public class UIManager : MonoBehaviour
         canvasCompletionState.transform.GetChild(0).GetChild(0).gameObject.GetComponent<Graphic>().enabled = true;
     }
 
-    public UnityEngine.Canvas CanvasInfo
+    public Canvas CanvasInfo
     {
         get
         {
@@ -513,7 +513,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public UnityEngine.Canvas CanvasIngame
+    public Canvas CanvasIngame
     {
         get
         {
@@ -521,7 +521,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public UnityEngine.Canvas CanvasComplete
+    public Canvas CanvasComplete
     {
         get
         {
@@ -529,7 +529,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public UnityEngine.Canvas CanvasCompletionState
+    public Canvas CanvasCompletionState
     {
         get
         {
@@ -537,7 +537,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public UnityEngine.UI.Text Best
+    public Text Best
     {
         get
         {
@@ -549,7 +549,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public UnityEngine.UI.Text Current
+    public Text Current
     {
         get
         {
@@ -561,7 +561,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public UnityEngine.UI.Text CoinsCurrent
+    public Text CoinsCurrent
     {
         get
         {
@@ -573,7 +573,7 @@ public class UIManager : MonoBehaviour
         }
     }
 
-    public UnityEngine.UI.Text CoinsTotal
+    public Text CoinsTotal
     {
         get
         {

@@ -255,9 +255,9 @@ public class GameData : ScriptableObject
 
     public void Save()
     {
-        GameDataS carData = new GameDataS();
-        Serialize(carData);
-        DataSerializer.SaveGameData(carData);
+        GameDataS gData = new GameDataS();
+        Serialize(gData);
+        DataSerializer.SaveGameData(gData);
         Instance.needSave = false;
     }
 
